@@ -85,6 +85,25 @@ namespace MailManAddin
 		{
 		}
 
+		/// <summary>
+		/// Adds the MailMan menu to the active explorer's menu bar and starts checking sent mail.
+		/// </summary>
+		public void OnStartupComplete(ref System.Array custom)
+		{
+			CommandBarControls menuBar = _applicationObject.ActiveExplorer().CommandBars.ActiveMenuBar.Controls;
+			ctlMenu = (CommandBarPopup)menuBar.Add(MsoControlType.msoControlPopup, Type.Missing, Type.Missing, Type.Missing, true);
+			ctlMenu.Caption = "MailMan";
+
+			CommandBarButton NewButton() => (CommandBarButton)ctlMenu.Controls.Add(MsoControlType.msoControlButton, Type.Missing, Type.Missing, Type.Missing, true);
+			AddSubButton(mnuManageRules = NewButton(), "Manage Rules...", false, mnuManageRules_Click);
+			AddSubButton(mnuViewLog = NewButton(), "View Log...", false, mnuViewLog_Click);
+			AddSubButton(mnuSetting = NewButton(), "Settings...", false, mnuSetting_Click);
+			AddSubButton(mnuRegister = NewButton(), new UserSetting().IsValidLicense ? "Registered" : "Register...", true, mnuRegister_Click);
+			AddSubButton(mnuAbout = NewButton(), "About...", false, mnuAbout_Click);
+
+			_applicationObject.ItemSend += applicationObject_ItemSend;
+		}
+
 		#endregion
 
 		#region CommandBarButton Clicks

@@ -109,7 +109,7 @@ namespace MailManAddin
 
                     // The log sits beside the add-in's assembly and the path is cached after first
                     // use, e.g. C:\Addins\MailMan.dll gives C:\Addins\event.log.
-                    _filename = curAsm.Location.Substring(0, curAsm.Location.LastIndexOf(@"\")) + @"\event.log";
+                    _filename = Path.Combine(Path.GetDirectoryName(curAsm.Location), "event.log");
                 }
 
                 return _filename;
