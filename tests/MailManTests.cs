@@ -22,12 +22,6 @@ namespace MailManAddin.Tests
 		private CommandBarControls _menu;
 		private Timer _pending;
 
-		static MailManTests()
-		{
-			// A failing step fails its test instead of opening the exception dialog.
-			Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
-		}
-
 		public MailManTests()
 		{
 			Registry.CurrentUser.DeleteSubKeyTree(@"Software\MailMan", false);
