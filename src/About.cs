@@ -33,16 +33,20 @@ namespace MailManAddin
 			lblVersion = new Label();
 			btnOK = new Button();
 			SuspendLayout();
+
 			lblName.AutoSize = true;
 			lblName.Location = new Point(12, 12);
 			lblName.Text = "MailMan";
+
 			lblVersion.AutoSize = true;
 			lblVersion.Location = new Point(12, 36);
 			lblVersion.Text = "Version ";
+
 			btnOK.DialogResult = DialogResult.OK;
 			btnOK.FlatStyle = FlatStyle.System;
 			btnOK.Location = new Point(133, 68);
 			btnOK.Text = "OK";
+
 			AcceptButton = btnOK;
 			ClientSize = new Size(220, 103);
 			Controls.AddRange(new Control[] {lblName, lblVersion, btnOK});

@@ -47,41 +47,53 @@ namespace MailManAddin
 			btnSend = new Button();
 			btnCancel = new Button();
 			SuspendLayout();
+
 			lblError.AutoSize = true;
 			lblError.Location = new Point(12, 12);
 			lblError.Text = "This mail breaks the rule: ";
+
 			lblReciever.AutoSize = true;
 			lblReciever.Location = new Point(12, 40);
 			lblReciever.Text = "To:";
+
 			txtReciever.Location = new Point(128, 37);
 			txtReciever.ReadOnly = true;
 			txtReciever.Size = new Size(260, 20);
+
 			lblSubject.AutoSize = true;
 			lblSubject.Location = new Point(12, 66);
 			lblSubject.Text = "Subject:";
+
 			txtSubject.Location = new Point(128, 63);
 			txtSubject.ReadOnly = true;
 			txtSubject.Size = new Size(260, 20);
+
 			lblAddressDomains.AutoSize = true;
 			lblAddressDomains.Location = new Point(12, 92);
 			lblAddressDomains.Text = "Matched domains:";
+
 			txtAddressDomains.Location = new Point(128, 89);
 			txtAddressDomains.ReadOnly = true;
 			txtAddressDomains.Size = new Size(260, 20);
+
 			lblKeywords.AutoSize = true;
 			lblKeywords.Location = new Point(12, 118);
 			lblKeywords.Text = "Matched keywords:";
+
 			txtKeywords.Location = new Point(128, 115);
 			txtKeywords.ReadOnly = true;
 			txtKeywords.Size = new Size(260, 20);
+
 			btnSend.DialogResult = DialogResult.OK;
 			btnSend.FlatStyle = FlatStyle.System;
 			btnSend.Location = new Point(232, 150);
 			btnSend.Text = "&Send";
+
 			btnCancel.DialogResult = DialogResult.Cancel;
 			btnCancel.FlatStyle = FlatStyle.System;
 			btnCancel.Location = new Point(313, 150);
 			btnCancel.Text = "&Cancel";
+
 			AcceptButton = btnSend;
 			CancelButton = btnCancel;
 			ClientSize = new Size(400, 185);

@@ -44,42 +44,54 @@ namespace MailManAddin
 			btnOK = new Button();
 			btnCancel = new Button();
 			SuspendLayout();
+
 			lstRules.DisplayMember = "Name";
 			lstRules.Location = new Point(12, 12);
 			lstRules.Size = new Size(160, 186);
 			lstRules.SelectedIndexChanged += new EventHandler(lstRules_SelectedIndexChanged);
+
 			lblName.AutoSize = true;
 			lblName.Location = new Point(184, 12);
 			lblName.Text = "&Name:";
+
 			txtName.Location = new Point(184, 28);
 			txtName.Size = new Size(220, 20);
+
 			lblDomains.AutoSize = true;
 			lblDomains.Location = new Point(184, 56);
 			lblDomains.Text = "&Domains (comma-separated):";
+
 			txtDomains.Location = new Point(184, 72);
 			txtDomains.Size = new Size(220, 20);
+
 			lblKeywords.AutoSize = true;
 			lblKeywords.Location = new Point(184, 100);
 			lblKeywords.Text = "&Keywords (comma-separated):";
+
 			txtKeywords.Location = new Point(184, 116);
 			txtKeywords.Size = new Size(220, 20);
+
 			btnAdd.FlatStyle = FlatStyle.System;
 			btnAdd.Location = new Point(184, 148);
 			btnAdd.Text = "&Add/Update";
 			btnAdd.Click += new EventHandler(btnAdd_Click);
+
 			btnRemove.FlatStyle = FlatStyle.System;
 			btnRemove.Location = new Point(265, 148);
 			btnRemove.Text = "&Remove";
 			btnRemove.Click += new EventHandler(btnRemove_Click);
+
 			btnOK.DialogResult = DialogResult.OK;
 			btnOK.FlatStyle = FlatStyle.System;
 			btnOK.Location = new Point(248, 210);
 			btnOK.Text = "OK";
 			btnOK.Click += new EventHandler(btnOK_Click);
+
 			btnCancel.DialogResult = DialogResult.Cancel;
 			btnCancel.FlatStyle = FlatStyle.System;
 			btnCancel.Location = new Point(329, 210);
 			btnCancel.Text = "&Cancel";
+
 			AcceptButton = btnAdd;
 			CancelButton = btnCancel;
 			ClientSize = new Size(416, 245);

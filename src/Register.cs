@@ -37,24 +37,31 @@ namespace MailManAddin
 			btnRegister = new Button();
 			btnCancel = new Button();
 			SuspendLayout();
+
 			lblUserName.AutoSize = true;
 			lblUserName.Location = new Point(12, 15);
 			lblUserName.Text = "&User name:";
+
 			txtUserName.Location = new Point(100, 12);
 			txtUserName.Size = new Size(200, 20);
+
 			lblLicenseKey.AutoSize = true;
 			lblLicenseKey.Location = new Point(12, 41);
 			lblLicenseKey.Text = "&Licence key:";
+
 			txtLicenseKey.Location = new Point(100, 38);
 			txtLicenseKey.Size = new Size(200, 20);
+
 			btnRegister.FlatStyle = FlatStyle.System;
 			btnRegister.Location = new Point(144, 74);
 			btnRegister.Text = "&Register";
 			btnRegister.Click += new EventHandler(btnRegister_Click);
+
 			btnCancel.DialogResult = DialogResult.Cancel;
 			btnCancel.FlatStyle = FlatStyle.System;
 			btnCancel.Location = new Point(225, 74);
 			btnCancel.Text = "&Cancel";
+
 			AcceptButton = btnRegister;
 			CancelButton = btnCancel;
 			ClientSize = new Size(312, 109);

@@ -41,26 +41,33 @@ namespace MailManAddin
 			btnOK = new Button();
 			btnCancel = new Button();
 			SuspendLayout();
+
 			chkRuleChecker.AutoSize = true;
 			chkRuleChecker.Location = new Point(12, 12);
 			chkRuleChecker.Text = "Enable &rule checker";
+
 			chkLogger.AutoSize = true;
 			chkLogger.Location = new Point(12, 38);
 			chkLogger.Text = "Enable &logger";
+
 			lblDelay.AutoSize = true;
 			lblDelay.Location = new Point(12, 70);
 			lblDelay.Text = "Send &delay (minutes):";
+
 			numDelay.Location = new Point(140, 68);
 			numDelay.Size = new Size(60, 20);
+
 			btnOK.DialogResult = DialogResult.OK;
 			btnOK.FlatStyle = FlatStyle.System;
 			btnOK.Location = new Point(44, 104);
 			btnOK.Text = "OK";
 			btnOK.Click += new EventHandler(btnOK_Click);
+
 			btnCancel.DialogResult = DialogResult.Cancel;
 			btnCancel.FlatStyle = FlatStyle.System;
 			btnCancel.Location = new Point(125, 104);
 			btnCancel.Text = "&Cancel";
+
 			AcceptButton = btnOK;
 			CancelButton = btnCancel;
 			ClientSize = new Size(212, 139);

@@ -31,13 +31,16 @@ namespace MailManAddin
 			lblMessage = new Label();
 			btnOK = new Button();
 			SuspendLayout();
+
 			lblMessage.AutoSize = true;
 			lblMessage.Location = new Point(12, 12);
 			lblMessage.Text = "MailMan is registered to ";
+
 			btnOK.DialogResult = DialogResult.OK;
 			btnOK.FlatStyle = FlatStyle.System;
 			btnOK.Location = new Point(173, 44);
 			btnOK.Text = "OK";
+
 			AcceptButton = btnOK;
 			ClientSize = new Size(260, 79);
 			Controls.AddRange(new Control[] {lblMessage, btnOK});
