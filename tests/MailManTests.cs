@@ -52,8 +52,8 @@ namespace MailManAddin.Tests
 			Timer timer = _pending = new Timer { Interval = 200 };
 			timer.Tick += delegate
 			{
+				// Answer disposes this timer, the pending one, before it starts the next.
 				Answer(steps.Skip(1).ToArray());
-				timer.Dispose();
 				steps[0](Application.OpenForms[Application.OpenForms.Count - 1]);
 			};
 			timer.Start();
@@ -71,7 +71,8 @@ namespace MailManAddin.Tests
 			mail.To = to;
 			mail.Subject = "Report";
 			mail.Body = body;
-			_menu = _menu ?? Start();
+			if(_menu == null)
+				Start();
 			Answer(steps);
 			mail.Send();
 			return mail;
