@@ -250,7 +250,7 @@ namespace MailManAddin
 				if(setting.EnabledRuleChecker)
 				{
 					//Concatenate the subject and body of the mailitem, put it into sTotalText
-					string sTotalText = mailItem.Subject.Trim() + " " + mailItem.Body.Trim();
+					string sTotalText = (mailItem.Subject ?? string.Empty).Trim() + " " + (mailItem.Body ?? string.Empty).Trim();
 
 					//Retrieve the rules
 					ArrayList rgRules = RuleConfiguration.Load();

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 
 namespace MailManAddin
 {
@@ -94,8 +95,9 @@ namespace MailManAddin
                 // An existing target is overwritten.
                 File.Copy(FileName, filename, true);
             }
-            catch
+            catch (Exception e)
             {
+                MessageBox.Show(e.Message, "Save File As");
             }
         }
 

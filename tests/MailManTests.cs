@@ -131,14 +131,15 @@ namespace MailManAddin.Tests
 			Assert.Equal(new[] { "Send", "Cancel" }, Logger.GetLog().Select(line => line.Split('\t')[2]));
 			Assert.EndsWith("\tReport\tPartners", Logger.GetLog()[1]);
 
-			// No match and no delay: not deferred. Rule checker off: no dialog. Logger off: no entry.
+			// No match and no delay: not deferred. Logger off: no entry. Rule checker off: no dialog.
 			new UserSetting { DelayTimer = 0 }.Save();
 			Assert.Equal(new DateTime(4501, 1, 1), Send("bob@other.org", "hello").DeferredDeliveryTime);
-			new UserSetting { EnabledRuleChecker = false, DelayTimer = 2 }.Save();
-			AssertDeferred(Send("bob@example.com", "hello", form => form.Close()), 2);
 			new UserSetting { EnabledLogger = false }.Save();
 			Send("bob@example.com", "hello", form => form.AcceptButton.PerformClick());
 			Assert.Equal(2, Logger.GetLog().Length);
+			Assert.False(Send("bob@example.com", null, form => form.CancelButton.PerformClick()).Sent);
+			new UserSetting { EnabledRuleChecker = false, DelayTimer = 2 }.Save();
+			AssertDeferred(Send("bob@example.com", "hello", form => form.Close()), 2);
 		}
 
 		[Fact]
